@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class PropsMagnet : IPropsScript
+{
+    /// <summary>
+    /// Only the player collects it; the owner's callback then removes and despawns it.
+    /// </summary>
+    protected override void OnPlayerHit(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            Singleton<GameController>.Instance.GetMagnet();
+
+            if (DestroyCallBack != null)
+            {
+                DestroyCallBack(transform);
+            }
+        }
+    }
+}
