@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// One instance per scene: Instance is the component, set when it wakes.
+/// </summary>
+public class Singleton<T> : MonoBehaviour where T : Singleton<T>
+{
+    public static T Instance { get; private set; }
+
+    protected virtual void Awake()
+    {
+        Instance = (T)this;
+    }
+}
