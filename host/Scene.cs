@@ -164,7 +164,7 @@ public class Scene
         GameObject roads = Make("Roads");
         GameObject rewardObject = Make("RewardCoinsGroup");
         RewardCoinsGroup reward = rewardObject.AddComponent<RewardCoinsGroup>();
-        reward.ExitTrigger = Trigger("RewardExit", rewardObject.transform, 0, 0, new Vector3(6, 20, 1), 5);
+        reward.ExitTrigger = Trigger("RewardExit", rewardObject.transform, 0, 0, new Vector3(6, 14, 1), -3);
         rewardObject.SetActive(false);
         PropsCreator props = roads.AddComponent<PropsCreator>();
         props.RewardCoins = reward;

@@ -263,6 +263,9 @@ public class PlayerController : Singleton<PlayerController>
     public void HideAllPropeEffect()
     {
         isFlying = false;
+        IsSkateboard = false;
+        SkateboardAnim.gameObject.SetActive(false);
+        PlayerAnimator.HideSkateboard();
         if (flyTweener != null)
             flyTweener.Kill();
         if (flyTweener2 != null)

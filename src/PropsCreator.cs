@@ -40,6 +40,8 @@ public class PropsCreator : MonoBehaviour
         groups = new List<PropsGroup>();
 
         PathologicalGames.PoolManager.Pools["PropsGroup"].DespawnAll();
+        // A reward coin trail left by an unfinished flight goes too.
+        PathologicalGames.PoolManager.Pools["Coins"].DespawnAll();
     }
 
     void Update()

@@ -107,9 +107,7 @@ public class RewardCoinsGroup : MonoBehaviour
                     PathologicalGames.PoolManager.Pools["Coins"].Despawn(createdCoins[i]);
                 }
             }
+            gameObject.SetActive(false);
         }
-
-        // Runs for any collider, but only the player's entry despawns the coins.
-        gameObject.SetActive(false);
     }
 }
