@@ -152,7 +152,7 @@ public class Scene
         Camera camera = cameraObject.AddComponent<Camera>();
         camera.fieldOfView = 25;
         CameraController cameraController = rig.AddComponent<CameraController>();
-        cameraController.Player = PlayerControllerOf(Runner);
+        cameraController.Player = Runner.GetComponent<PlayerController>();
         cameraController.FollowCamera = camera;
         cameraController.FollowLength = 6;
         cameraController.FollowHeight = 3;
@@ -164,6 +164,7 @@ public class Scene
         GameObject roads = Make("Roads");
         GameObject rewardObject = Make("RewardCoinsGroup");
         RewardCoinsGroup reward = rewardObject.AddComponent<RewardCoinsGroup>();
+        // The trail's end reaches down to the road, where the runner is once the flight is over.
         reward.ExitTrigger = Trigger("RewardExit", rewardObject.transform, 0, 0, new Vector3(6, 14, 1), -3);
         rewardObject.SetActive(false);
         PropsCreator props = roads.AddComponent<PropsCreator>();
@@ -177,15 +178,13 @@ public class Scene
         Make("GoogleChannelBack").AddComponent<GoogleChannelBack>();
         Make("DataCollection").AddComponent<DataCollection>();
 
-        GameUIManager ui = BuildPanels(cameraController);
+        BuildPanels(cameraController);
         GameController game = Make("GameController").AddComponent<GameController>();
         game.CameraController = cameraController;
         game.RoadCreator = roadCreator;
         game.PropsCreator = props;
         BuildAgePicker();
     }
-
-    static PlayerController PlayerControllerOf(GameObject go) => go.GetComponent<PlayerController>();
 
     void BuildSounds()
     {
@@ -413,7 +412,7 @@ public class Scene
         return prop;
     }
 
-    GameUIManager BuildPanels(CameraController cameraController)
+    void BuildPanels(CameraController cameraController)
     {
         GameObject canvas = Make("Canvas", ui: true);
         GameUIManager ui = canvas.AddComponent<GameUIManager>();
@@ -482,7 +481,6 @@ public class Scene
         ui.ResurrectionUI.ReviveButton = UI("ReviveButton", resurrection.transform);
         ui.ResurrectionUI.GiveUpButton = UI("GiveUpButton", resurrection.transform);
         resurrection.SetActive(false);
-        return ui;
     }
 
     /// <summary>
