@@ -94,18 +94,16 @@ public class PlayerAnimatorController : MonoBehaviour
         if (isSkateboard) SkateboardAnimator.MoveRight();
     }
 
+    public void HitLeft() => Hit("HitLeft");
+
+    public void HitRight() => Hit("HitRight");
+
     /// <summary>
     /// A bump ends a lane move at once.
     /// </summary>
-    public void HitLeft()
+    private void Hit(string trigger)
     {
-        animator.SetTrigger("HitLeft");
-        if (CurrentAnimationState == AnimationStates.MoveSideLeft || CurrentAnimationState == AnimationStates.MoveSideRight) EndMove();
-    }
-
-    public void HitRight()
-    {
-        animator.SetTrigger("HitRight");
+        animator.SetTrigger(trigger);
         if (CurrentAnimationState == AnimationStates.MoveSideLeft || CurrentAnimationState == AnimationStates.MoveSideRight) EndMove();
     }
 

@@ -16,38 +16,29 @@ namespace DG.Tweening
         // Moves only y; x and z stay free for other tweens or movement.
         public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            float start = 0f;
-            return DOTween.Add(target, duration,
-                () => start = target.position.y,
-                t =>
-                {
-                    Vector3 p = target.position;
-                    target.position = new Vector3(p.x, TweenMath.Snap(TweenMath.Lerp(start, endValue, t), snapping), p.z);
-                });
+            return FloatTween(target, endValue, duration, snapping, () => target.position.y,
+                y => target.position = new Vector3(target.position.x, y, target.position.z));
         }
 
         public static Tweener DOMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            float start = 0f;
-            return DOTween.Add(target, duration,
-                () => start = target.position.z,
-                t =>
-                {
-                    Vector3 p = target.position;
-                    target.position = new Vector3(p.x, p.y, TweenMath.Snap(TweenMath.Lerp(start, endValue, t), snapping));
-                });
+            return FloatTween(target, endValue, duration, snapping, () => target.position.z,
+                z => target.position = new Vector3(target.position.x, target.position.y, z));
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
+            return FloatTween(target, endValue, duration, snapping, () => target.localPosition.x,
+                x => target.localPosition = new Vector3(x, target.localPosition.y, target.localPosition.z));
+        }
+
+        // One value, read when the tween starts and written on each step.
+        static Tweener FloatTween(UnityEngine.Object target, float endValue, float duration, bool snapping, System.Func<float> get, System.Action<float> set)
+        {
             float start = 0f;
             return DOTween.Add(target, duration,
-                () => start = target.localPosition.x,
-                t =>
-                {
-                    Vector3 p = target.localPosition;
-                    target.localPosition = new Vector3(TweenMath.Snap(TweenMath.Lerp(start, endValue, t), snapping), p.y, p.z);
-                });
+                () => start = get(),
+                t => set(TweenMath.Snap(TweenMath.Lerp(start, endValue, t), snapping)));
         }
 
         // Turns each Euler angle the short way round and ends exactly on the given angles.
@@ -127,10 +118,7 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this AudioSource target, float endValue, float duration)
         {
-            float start = 0f;
-            return DOTween.Add(target, duration,
-                () => start = target.volume,
-                t => target.volume = TweenMath.Lerp(start, endValue, t));
+            return FloatTween(target, endValue, duration, false, () => target.volume, v => target.volume = v);
         }
 
         // Kills (without completing) every tween whose target is this component; returns how many.

@@ -197,19 +197,22 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
             {
-                if (c is MonoBehaviour mb && !mb.destroyed)
-                {
-                    StopCoroutines(mb);
-                    if (mb.onEnabled)
-                    {
-                        mb.onEnabled = false;
-                        Send(mb, Messages.For(mb.GetType()).OnDisable);
-                    }
-                }
+                if (c is MonoBehaviour mb && !mb.destroyed) Disable(mb);
             }
             foreach (Transform child in go.transform.children.ToArray())
             {
                 if (child.gameObject.activeSelf) Deactivate(child.gameObject);
+            }
+        }
+
+        // Stops the script's coroutines and sends OnDisable if it was enabled.
+        static void Disable(MonoBehaviour mb)
+        {
+            StopCoroutines(mb);
+            if (mb.onEnabled)
+            {
+                mb.onEnabled = false;
+                Send(mb, Messages.For(mb.GetType()).OnDisable);
             }
         }
 
@@ -233,15 +236,7 @@ namespace UnityEngine
         internal static void DestroyComponent(Component c)
         {
             if (c.destroyed) return;
-            if (c is MonoBehaviour mb)
-            {
-                StopCoroutines(mb);
-                if (mb.onEnabled)
-                {
-                    mb.onEnabled = false;
-                    Send(mb, Messages.For(mb.GetType()).OnDisable);
-                }
-            }
+            if (c is MonoBehaviour mb) Disable(mb);
             Forget(c);
             c.gameObject.components.Remove(c);
         }
