@@ -56,6 +56,16 @@ public class ParkourDataTool
 
     public static void SetObject(string key, object value)
     {
+        // Load reads only the types StorageBinder allows, so a value holding any other type is
+        // refused here, before it reaches the saved data and stops every later load.
+        BinaryFormatter binaryFormatter = new BinaryFormatter();
+        binaryFormatter.Binder = new StorageBinder();
+        using (MemoryStream memoryStream = new MemoryStream())
+        {
+            binaryFormatter.Serialize(memoryStream, value);
+            memoryStream.Position = 0;
+            binaryFormatter.Deserialize(memoryStream);
+        }
         storageData[key] = value;
         Save();
     }

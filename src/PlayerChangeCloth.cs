@@ -22,8 +22,10 @@ public class PlayerChangeCloth : MonoBehaviour
     public void TakeOffCloth()
     {
         // Removes the merged outfit renderer, so the objects hidden while an outfit was worn are
-        // shown again.
-        Destroy(transform.GetComponent<SkinnedMeshRenderer>());
+        // shown again; its combined mesh goes with it.
+        var oldren = transform.GetComponent<SkinnedMeshRenderer>();
+        if (oldren != null) Destroy(oldren.sharedMesh);
+        Destroy(oldren);
         for (int i = 0; i < HideObject.Count; i++)
         {
             HideObject[i].SetActive(true);
@@ -101,7 +103,8 @@ public class PlayerChangeCloth : MonoBehaviour
             newren = playerBody.gameObject.AddComponent<SkinnedMeshRenderer>();
         }
 
-        //一個新的模型
+        //一個新的模型，並釋放上一套衣服合併出的模型
+        Destroy(newren.sharedMesh);
         newren.sharedMesh = new Mesh();
 
         //combinemesh 使用combine陣列 參數2為是否合併子網格 參數3為是否使用矩陣

@@ -38,9 +38,14 @@ public class Rules : Play
     }
 
     [Fact]
-    public void ParkourDataTool_Load_RefusesAForeignTypeInTheSave()
+    public void ParkourDataTool_RefusesAForeignType_WhenStoredAndInTheSave()
     {
         NewData();
+        ParkourDataTool.SetInt("i", 7);
+        Assert.Throws<SerializationException>(() => ParkourDataTool.SetObject("x", new List<Foreign> { new Foreign() }));
+        ParkourDataTool.Load();
+        Assert.Equal(7, ParkourDataTool.GetInt("i"));
+        Assert.False(ParkourDataTool.HasKey("x"));
         using var stream = new MemoryStream();
         new BinaryFormatter().Serialize(stream, new Foreign { X = 1 });
         PlayerPrefs.SetString("StorageData", Convert.ToBase64String(stream.ToArray()));
