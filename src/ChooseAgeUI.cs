@@ -65,7 +65,7 @@ public class ChooseAgeUI : MonoBehaviour
     }
 
 
-    private void ConfirmOnClick(GameObject tartet)
+    private void ConfirmOnClick(GameObject target)
     {
         StorageData.PlayerAge = selectedAge;
         SoundsManager.PlayNormalClickSound();

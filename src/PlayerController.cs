@@ -225,10 +225,10 @@ public class PlayerController : Singleton<PlayerController>
     public void ShowShieldEffect(float time)
     {
         HaveShield = true;
-        playerEffect.ShowShield(time, ShidleTimeEnd);
+        playerEffect.ShowShield(time, ShieldTimeEnd);
     }
 
-    public void ShidleTimeEnd()
+    public void ShieldTimeEnd()
     {
         GameController.Instance.HideShield();
         HaveShield = false;
@@ -260,7 +260,7 @@ public class PlayerController : Singleton<PlayerController>
         });
     }
 
-    public void HideAllPropeEffect()
+    public void HideAllPropsEffect()
     {
         isFlying = false;
         IsSkateboard = false;
@@ -485,7 +485,7 @@ public class PlayerController : Singleton<PlayerController>
     //重啟
     public void GameRestart()
     {
-        HideAllPropeEffect();
+        HideAllPropsEffect();
 
         CurrentSpeed = Speed;
         transform.position = Vector3.zero;
@@ -503,7 +503,7 @@ public class PlayerController : Singleton<PlayerController>
     //更改遊戲模式至Menu
     public void ChangeToWelcomViewState()
     {
-        HideAllPropeEffect();
+        HideAllPropsEffect();
 
         HaveShield = false;
 

@@ -133,10 +133,10 @@ public class PlayerEffect : MonoBehaviour
     {
         // The trigger is switched on for 0.1 s before the shield visuals go, so obstacles touching
         // it can react.
-        StartCoroutine(TiggerShield());
+        StartCoroutine(TriggerShield());
         HideShield();
     }
-    private IEnumerator TiggerShield()
+    private IEnumerator TriggerShield()
     {
         ShieldTrigger.SetActive(true);
         yield return new WaitForSeconds(0.1f);

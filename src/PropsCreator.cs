@@ -14,7 +14,7 @@ public class PropsCreator : MonoBehaviour
     private List<PropsGroup> groups;
 
     private bool isFirst = true;
-    private int guideGropsCount = 1;
+    private int guideGroupsCount = 1;
     
     void Start()
     {
@@ -26,7 +26,7 @@ public class PropsCreator : MonoBehaviour
         if (!StorageData.HaveGuideBefore)
         {
             isFirst = true;
-            guideGropsCount = 1;
+            guideGroupsCount = 1;
         }
 
         if (groups != null && groups.Count > 0)
@@ -49,17 +49,17 @@ public class PropsCreator : MonoBehaviour
         
     }
 
-    public void CreatProps(RoadTypeEnum type, int number, float pos)
+    public void CreateProps(RoadTypeEnum type, int number, float pos)
     {
         Transform group;
         if (isFirst && !StorageData.HaveGuideBefore)
         {
             // Guide prefabs are numbered 1 to 3; the counter passing 3 clears isFirst so random
             // groups follow.
-            group = PathologicalGames.PoolManager.Pools["PropsGroup"].Spawn("引导障碍" + guideGropsCount);
+            group = PathologicalGames.PoolManager.Pools["PropsGroup"].Spawn("引导障碍" + guideGroupsCount);
 
-            guideGropsCount++;
-            if (guideGropsCount > 3)  //只有3波引导障碍
+            guideGroupsCount++;
+            if (guideGroupsCount > 3)  //只有3波引导障碍
             {
                 isFirst = false;
             }

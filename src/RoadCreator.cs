@@ -93,7 +93,7 @@ public class RoadCreator : MonoBehaviour
         RoadScript road = temp.GetComponent<RoadScript>();
         road.Init(RoadDestroy);
         
-        Props.CreatProps(lastRoadType, propsNumber[lastRoadType], nextRoadPosition);
+        Props.CreateProps(lastRoadType, propsNumber[lastRoadType], nextRoadPosition);
        
         nextRoadPosition += road.Length;
 

@@ -288,7 +288,7 @@ public class Rules : Play
         Fresh();
         PropsCreator creator = GameController.Instance.PropsCreator;
         creator.StartRun();
-        for (int i = 0; i < 400; i++) creator.CreatProps(RoadTypeEnum.城市, 7, 30 * i);
+        for (int i = 0; i < 400; i++) creator.CreateProps(RoadTypeEnum.城市, 7, 30 * i);
         var counts = Live("Coins").GroupBy(t => t.name).ToDictionary(g => g.Key, g => g.Count());
         foreach (string name in new[] { "磁铁", "护盾", "双倍金币" }) Assert.InRange(counts.GetValueOrDefault(name), 20, 65);
         Assert.InRange(counts.GetValueOrDefault("滑板"), 6, 36);
