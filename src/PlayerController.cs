@@ -271,7 +271,7 @@ public class PlayerController : Singleton<PlayerController>
         if (flyTweener2 != null)
             flyTweener2.Kill();
         playerEffect.HideMagnetWithoutEffect();
-        playerEffect.HideShieldWithEffect();
+        playerEffect.HideShieldWithoutEffect();
     }
 
     public void HitSide(TrackPositions pos)

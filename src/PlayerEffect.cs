@@ -159,7 +159,7 @@ public class PlayerEffect : MonoBehaviour
     /// <summary>
     /// Ends the shield quietly, with no end effect and no callback.
     /// </summary>
-    public void HideShieldWithEffect()
+    public void HideShieldWithoutEffect()
     {
         isShowShield = false;
         ShieldEffect.gameObject.SetActive(false);
