@@ -48,7 +48,7 @@ public class PlayerChangeCloth : MonoBehaviour
             {
                 // The true argument includes inactive children, so a clothing prefab with disabled
                 // parts still contributes its meshes.
-                renders.AddRange(cloth[i].GetComponentsInChildren<SkinnedMeshRenderer>(true).ToList());
+                renders.AddRange(cloth[i].GetComponentsInChildren<SkinnedMeshRenderer>(true));
             }
         }
         

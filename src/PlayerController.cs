@@ -68,7 +68,7 @@ public class PlayerController : Singleton<PlayerController>
 
     public bool IsSkateboard { get; private set; }
 
-    DG.Tweening.Tweener playerTweener;
+    Tweener playerTweener;
 
     public TrackPositions PlayerPos { get; private set; }
 
@@ -82,8 +82,8 @@ public class PlayerController : Singleton<PlayerController>
 
     Vector3 lastDeathPos;
 
-    DG.Tweening.Tweener flyTweener;
-    DG.Tweening.Tweener flyTweener2;
+    Tweener flyTweener;
+    Tweener flyTweener2;
 
     private void Start()
     {
@@ -341,8 +341,7 @@ public class PlayerController : Singleton<PlayerController>
                 // The stored death position is kept on the ground so that resurrection does not
                 // place the runner mid-air.
                 lastDeathPos.y = 0.03f;
-                var pos1 = Camera.main.transform.position;
-                Vector3 movePos = pos1 + new Vector3(-0.08f, -0.99f, 5.63f);
+                Vector3 movePos = Camera.main.transform.position + new Vector3(-0.08f, -0.99f, 5.63f);
 
                 Player.transform.DOMove(movePos, 0.1f, false);
 

@@ -70,7 +70,7 @@ public class PropsCreator : MonoBehaviour
             // 7 gives 1..7.
             group = PathologicalGames.PoolManager.Pools["PropsGroup"].Spawn(type.ToString() + "障碍组" + UnityEngine.Random.Range(1, number + 1));
         }
-        group.transform.position = new Vector3(0, 0, pos);
+        group.position = new Vector3(0, 0, pos);
         PropsGroup g = group.GetComponent<PropsGroup>();
         g.Init(PropsGroupDestroyCallback);
         groups.Add(g);

@@ -100,15 +100,15 @@ public class PropsGroup : MonoBehaviour
         {
             for (int i = 0; i < CoinList.Count; i++)
             {
-                Transform _coin = PathologicalGames.PoolManager.Pools["Coins"].Spawn("金币");
+                Transform coin = PathologicalGames.PoolManager.Pools["Coins"].Spawn("金币");
 
-                _coin.position = CoinList[i].position;
+                coin.position = CoinList[i].position;
 
-                createdCoinList.Add(_coin);
+                createdCoinList.Add(coin);
 
                 // The second value cycles every 10 coins in 0.05 steps: coin 0 gets 0, coin 9 gets
                 // 0.45, coin 10 gets 0 again.
-                _coin.GetComponent<PropsCoin>().Init(DestroyCoinCallBack, (i % 10) * 0.05f);
+                coin.GetComponent<PropsCoin>().Init(DestroyCoinCallBack, (i % 10) * 0.05f);
 
                 // Yields after coins 0, 5, 10 and so on, so the first frame spawns a single coin.
                 if (i % 5 == 0)  //每5次停止一帧,为了分散CPU7压力
@@ -137,13 +137,13 @@ public class PropsGroup : MonoBehaviour
 
                     if (number < lastProbability)
                     {
-                        Transform temp = PathologicalGames.PoolManager.Pools["Coins"].Spawn(ConfigData.RandomPropsConfig.PropsList[i].ItemName);
-                        temp.transform.position = RendomPropsList[j].position;
-                        temp.GetComponent<IPropsScript>().Init(DestroyPropsCallback);
+                        Transform prop = PathologicalGames.PoolManager.Pools["Coins"].Spawn(ConfigData.RandomPropsConfig.PropsList[i].ItemName);
+                        prop.position = RendomPropsList[j].position;
+                        prop.GetComponent<IPropsScript>().Init(DestroyPropsCallback);
 
                         // Power-ups share createdCoinList so ClearProps despawns them together
                         // with the coins.
-                        createdCoinList.Add(temp);
+                        createdCoinList.Add(prop);
 
                         break;
                     }

@@ -44,12 +44,12 @@ public class RewardCoinsGroup : MonoBehaviour
             Transform coin = PathologicalGames.PoolManager.Pools["Coins"].Spawn("金币");
 
             // x is the lane's integer value times 1.4, so neighbouring lanes are 1.4 units apart.
-            coin.transform.position = new Vector3((int)positionOfRoad * 1.4f, transform.position.y, transform.position.z + lengthCount);
+            coin.position = new Vector3((int)positionOfRoad * 1.4f, transform.position.y, transform.position.z + lengthCount);
 
             PropsCoin propsCoin = coin.GetComponent<PropsCoin>();
             // The second value rises from 0 toward 1 along the trail; coin 27 of 55 gets about
             // 0.49.
-            propsCoin.Init(DestroyCoin, (float)i / (float)CoinNumber);
+            propsCoin.Init(DestroyCoin, (float)i / CoinNumber);
             createdCoins.Add(coin);
 
             SetNextCoinPos();

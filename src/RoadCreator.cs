@@ -78,19 +78,19 @@ public class RoadCreator : MonoBehaviour
 
     void CreateRoad(RoadTypeEnum roadType)
     {
-        Transform temp;
+        Transform roadTransform;
         // On a type change this section is the old type's end piece; props use lastRoadType so
         // they match it.
         if (roadType != lastRoadType)
         {
-            temp = PathologicalGames.PoolManager.Pools["Road"].Spawn(lastRoadType.ToString() + "_End", new Vector3(0, 0, nextRoadPosition), Quaternion.identity);
+            roadTransform = PathologicalGames.PoolManager.Pools["Road"].Spawn(lastRoadType.ToString() + "_End", new Vector3(0, 0, nextRoadPosition), Quaternion.identity);
         }
         else
         {
-            temp = PathologicalGames.PoolManager.Pools["Road"].Spawn(roadType.ToString() , new Vector3(0, 0, nextRoadPosition), Quaternion.identity);
+            roadTransform = PathologicalGames.PoolManager.Pools["Road"].Spawn(roadType.ToString() , new Vector3(0, 0, nextRoadPosition), Quaternion.identity);
         }
 
-        RoadScript road = temp.GetComponent<RoadScript>();
+        RoadScript road = roadTransform.GetComponent<RoadScript>();
         road.Init(RoadDestroy);
         
         Props.CreateProps(lastRoadType, propsNumber[lastRoadType], nextRoadPosition);
