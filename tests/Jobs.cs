@@ -8,7 +8,7 @@ using static DragDirectionEnum;
 public class Jobs : Play
 {
     [Fact]
-    public void J01_AgePicker_PickShowsAndPlays_ConfirmSavesSendsCloses()
+    public void AgePicker_PickShowsAndPlays_ConfirmSavesSendsCloses()
     {
         Fresh();
         ChooseAgeUI picker = GameObject.Find("ChooseAgeUI").GetComponent<ChooseAgeUI>();
@@ -25,7 +25,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J02_StartRun_MovesInLaysRoadPlaysMusicRuns()
+    public void StartRun_MovesInLaysRoadPlaysMusicRuns()
     {
         Fresh();
         S.Click("StartButton");
@@ -48,7 +48,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J03_Swipes_JumpRollLaneChangeAndWallBump()
+    public void Swipes_JumpRollLaneChangeAndWallBump()
     {
         Fresh();
         Run();
@@ -82,7 +82,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J04_FirstRunGuide_StopsForShownSwipeIgnoresOthersThenSaved()
+    public void FirstRunGuide_StopsForShownSwipeIgnoresOthersThenSaved()
     {
         Fresh(guideSeen: false);
         Run();
@@ -109,7 +109,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J05_EndlessRoad_SectionsAddedAheadAndRemovedBehind()
+    public void EndlessRoad_SectionsAddedAheadAndRemovedBehind()
     {
         Fresh();
         Calm();
@@ -123,7 +123,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J06_Obstacles_HurdleJumped_CarComes_BoxFrontStops()
+    public void Obstacles_HurdleJumped_CarComes_BoxFrontStops()
     {
         Fresh(seed: 2);
         Run();
@@ -151,7 +151,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J07_CoinsAndPowerUps_DoubleCoins_RandomShield_SkateboardTrail()
+    public void CoinsAndPowerUps_DoubleCoins_RandomShield_SkateboardTrail()
     {
         Fresh();
         Run();
@@ -185,7 +185,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J08_SpeedScoreCamera_GrowWithDistance_ShakeOnHit()
+    public void SpeedScoreCamera_GrowWithDistance_ShakeOnHit()
     {
         Fresh();
         Run();
@@ -209,7 +209,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J09_Death_ReviveForDiamonds_ThenGiveUpToGameOver_Again()
+    public void Death_ReviveForDiamonds_ThenGiveUpToGameOver_Again()
     {
         Fresh();
         Run();
@@ -248,7 +248,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J10_Pause_HoldsRunAndTimers_Resume_HomeFromPause()
+    public void Pause_HoldsRunAndTimers_Resume_HomeFromPause()
     {
         Fresh();
         Run();
@@ -280,7 +280,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J11_OutfitShop_BuyWearTakeOff_WornInNextRun()
+    public void OutfitShop_BuyWearTakeOff_WornInNextRun()
     {
         Fresh(coins: 120);
         S.Click("ClothButton");
@@ -322,7 +322,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J12_DiamondShop_CoinsBuyDiamonds_TooFewBuysNothing()
+    public void DiamondShop_CoinsBuyDiamonds_TooFewBuysNothing()
     {
         Fresh(coins: 250);
         StorageData.Diamond = 0;
@@ -351,7 +351,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J13_BackKey_ClosesPanel_PausesRun_GoesHome_QuitsOnSecondPressWithin2s()
+    public void BackKey_ClosesPanel_PausesRun_GoesHome_QuitsOnSecondPressWithin2s()
     {
         Fresh();
         int quits = 0;
@@ -390,7 +390,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J14_SoundSwitch_OffMutesAllButClicks_OnAgain()
+    public void SoundSwitch_OffMutesAllButClicks_OnAgain()
     {
         Fresh();
         var background = S.Sounds.GetComponents<AudioSource>().Single(a => a.loop);
@@ -411,7 +411,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J15_SavedData_OutlivesALaunch()
+    public void SavedData_OutlivesALaunch()
     {
         Fresh(coins: 100);
         S.Click("Age4");
@@ -434,7 +434,7 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void J16_Analytics_ByAge_BucketsOnce_OutfitPurchase_Milestones()
+    public void Analytics_ByAge_BucketsOnce_OutfitPurchase_Milestones()
     {
         Fresh(coins: 60);
         S.Click("Age2");
